@@ -53,7 +53,7 @@ namespace UnityEngine
 		public void SendMessage (string methodName, object value = null)
 		{
 			bool received = false;
-			foreach (MonoBehaviour component in components.ToList ())
+			foreach (MonoBehaviour component in components)
 				received |= invoke (component, methodName, value);
 			if (!received)
 				Debug.LogError ("SendMessage " + methodName + " has no receiver!");
