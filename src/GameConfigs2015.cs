@@ -85,14 +85,14 @@ public class GameConfigs2015 : MonoBehaviour
 
 	public void sendGmailFeebBack (string subject, string text)
 	{
-		AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 
 		jc.CallStatic ("sendGmail", subject, text, supportEmail);
 	}
 
 	public void sendGmailFeebBack (string subject, string text, string supportMmailOverride)
 	{
-		AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 		jc.CallStatic ("sendGmail", subject, text, supportMmailOverride);
 	}
 
@@ -103,7 +103,7 @@ public class GameConfigs2015 : MonoBehaviour
 
 	public static void shareFBWithSubject (string msgg, string subject)
 	{
-		AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 		jc.CallStatic ("shareFB", msgg, subject);
 		Debug.Log ("shareFBWithSubject= LogMsg=" + msgg + subject);
 	}
@@ -116,14 +116,14 @@ public class GameConfigs2015 : MonoBehaviour
 
 	public static void jarclass (string method, string msgg)
 	{
-		AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 		jc.CallStatic (method, msgg);
 		Debug.Log ("JarClass Method=" + method + " LogMsg=" + msgg);
 	}
 
 	public void usePromoCode (string message, string codee)
 	{
-		AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 		jc.CallStatic ("showPromoCode", message, codee);
 	}
 
@@ -185,7 +185,7 @@ public class GameConfigs2015 : MonoBehaviour
 
 	public static bool isGameInstalled (string gamePackageID)
 	{
-		AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 		string isInstalled = jc.CallStatic<string> ("isInstalled", gamePackageID);
 
 		if (isInstalled == "true") {
@@ -199,10 +199,10 @@ public class GameConfigs2015 : MonoBehaviour
 	{
         Debug.Log("showCustomPopup " + idd);
         if (idd == string.Empty) {
-			AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+			using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 			jc.CallStatic ("SHOWPOPUP", message, yesbuttonname, caclebutonname, titlee);
 		} else {
-			AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+			using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 			jc.CallStatic ("SHOWPOPUP", message, yesbuttonname, caclebutonname, titlee, idd);
 		}
 	}
@@ -314,7 +314,7 @@ public class GameConfigs2015 : MonoBehaviour
 	{
 		string isInstalled = "Btmj7";
 
-		AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 		isInstalled = jc.CallStatic<string> ("getReferrernow");
 
 		return isInstalled;
@@ -339,10 +339,15 @@ public class GameConfigs2015 : MonoBehaviour
 	{
 		string isInstalled = "100.0";
 
-		AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 		isInstalled = jc.CallStatic<string> ("getVersionName");
-		Debug.Log ("Dev versions " + float.Parse (storeversion) + ">" + float.Parse (isInstalled));
-		if (float.Parse (storeversion) > float.Parse (isInstalled)) {
+		Debug.Log ("Dev versions " + storeversion + ">" + isInstalled);
+		// part by part as whole numbers, a missing part as 0: 1.10 is above 1.9, in any locale
+		string[] store = storeversion.Split ('.'), installed = isInstalled.Split ('.');
+		int newer = 0;
+		for (int i = 0; newer == 0 && i < System.Math.Max (store.Length, installed.Length); i++)
+			newer = (i < store.Length ? int.Parse (store [i]) : 0).CompareTo (i < installed.Length ? int.Parse (installed [i]) : 0);
+		if (newer > 0) {
 			Debug.Log ("Dev Update version Now..");
 			showCustomPopup ("Please update to latest version", "Yes", "No", "Teen Patti King", "updating");
 		}
@@ -352,14 +357,14 @@ public class GameConfigs2015 : MonoBehaviour
 	{
 		if (PlayerPrefs.GetString ("rated") != "true") {
 			if (fromPush) {
-				AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+				using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 				jc.CallStatic ("SHOWRATING", DynamicRatePushText);
 
 				MonoBehaviour.print ("dev showing rating2");
 				
 			} else if (DynamicRateText != string.Empty && DynamicRateText.Length > 3) {
 				if (Time.time > popUpNowTiming + DynamicRatingTimeInSec) {
-					AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
+					using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
 					jc.CallStatic ("SHOWRATING", DynamicRateText);
 					popUpNowTiming = Time.time + (DynamicRatingTimeInSec * 2);
 				}

@@ -138,7 +138,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class AndroidJavaClass
+	public class AndroidJavaClass : IDisposable
 	{
 		public static Dictionary<string, string> answers = new Dictionary<string, string> ();
 		readonly string className;
@@ -158,6 +158,10 @@ namespace UnityEngine
 			CallStatic (methodName, args);
 			string answer;
 			return answers.TryGetValue (methodName, out answer) ? (T) (object) answer : default (T);
+		}
+
+		public void Dispose ()
+		{
 		}
 	}
 }

@@ -104,6 +104,9 @@ public class JobsTests : IDisposable
 		Assert.Equal (0, count ("SHOWPOPUP("));
 		GameConfigs2015.checkVersion ("1.6");
 		Assert.Equal (1, count (", updating)"));
+		AndroidJavaClass.answers ["getVersionName"] = "1.9";
+		GameConfigs2015.checkVersion ("1.10");
+		Assert.Equal (2, count (", updating)"));
 
 		obj.SendMessage ("OnPopupClicked", "no_updating");
 		Assert.Equal (0, count ("Application.OpenURL"));
