@@ -337,13 +337,13 @@ public class GameConfigs2015 : MonoBehaviour
 
 	public static void checkVersion (string storeversion)
 	{
-		string isInstalled = "100.0";
+		string installedVersion = "100.0";
 
 		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
-		isInstalled = jc.CallStatic<string> ("getVersionName");
-		Debug.Log ("Dev versions " + storeversion + ">" + isInstalled);
+		installedVersion = jc.CallStatic<string> ("getVersionName");
+		Debug.Log ("Dev versions " + storeversion + ">" + installedVersion);
 		// part by part as whole numbers, a missing part as 0: 1.10 is above 1.9, in any locale
-		string[] store = storeversion.Split ('.'), installed = isInstalled.Split ('.');
+		string[] store = storeversion.Split ('.'), installed = installedVersion.Split ('.');
 		int newer = 0;
 		for (int i = 0; newer == 0 && i < System.Math.Max (store.Length, installed.Length); i++)
 			newer = (i < store.Length ? int.Parse (store [i]) : 0).CompareTo (i < installed.Length ? int.Parse (installed [i]) : 0);
