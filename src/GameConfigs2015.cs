@@ -74,8 +74,7 @@ public class GameConfigs2015 : MonoBehaviour
 
     public static string getActiveSceneName ()
 	{
-		string levelName = SceneManager.GetActiveScene ().name;
-		return levelName;
+		return SceneManager.GetActiveScene ().name;
 	}
 
 	void Start ()
@@ -209,10 +208,9 @@ public class GameConfigs2015 : MonoBehaviour
 
 	public void ShareFBLinkUsingSDK ()
 	{
-		FacebookDelegate<IShareResult> callback = this.ShareCallback;
 		FB.ShareLink(
 			new System.Uri("https://developers.facebook.com/"),
-			"", "",null, callback);
+			"", "",null, ShareCallback);
 	}
 
 	void ShareCallback (IShareResult result)
@@ -312,12 +310,8 @@ public class GameConfigs2015 : MonoBehaviour
 
 	public static string myReferrerCode ()
 	{
-		string isInstalled = "Btmj7";
-
 		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
-		isInstalled = jc.CallStatic<string> ("getReferrernow");
-
-		return isInstalled;
+		return jc.CallStatic<string> ("getReferrernow");
 	}
 		
 	public void shareWhatsapp (string msg)
