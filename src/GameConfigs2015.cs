@@ -89,10 +89,10 @@ public class GameConfigs2015 : MonoBehaviour
 		jc.CallStatic ("sendGmail", subject, text, supportEmail);
 	}
 
-	public void sendGmailFeebBack (string subject, string text, string supportMmailOverride)
+	public void sendGmailFeebBack (string subject, string text, string supportEmailOverride)
 	{
 		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
-		jc.CallStatic ("sendGmail", subject, text, supportMmailOverride);
+		jc.CallStatic ("sendGmail", subject, text, supportEmailOverride);
 	}
 
 	public void shareFBWithRef (string msg)
@@ -100,24 +100,24 @@ public class GameConfigs2015 : MonoBehaviour
 		jarclass ("shareFB", msg);
 	}
 
-	public static void shareFBWithSubject (string msgg, string subject)
+	public static void shareFBWithSubject (string msg, string subject)
 	{
 		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
-		jc.CallStatic ("shareFB", msgg, subject);
-		Debug.Log ("shareFBWithSubject= LogMsg=" + msgg + subject);
+		jc.CallStatic ("shareFB", msg, subject);
+		Debug.Log ("shareFBWithSubject= LogMsg=" + msg + subject);
 	}
 
-	public static void jarToast (string msgg)
+	public static void jarToast (string msg)
 	{
-		jarclass ("showUnityMsg", msgg);
-        Debug.LogError(msgg);
+		jarclass ("showUnityMsg", msg);
+        Debug.LogError(msg);
     }
 
-	public static void jarclass (string method, string msgg)
+	public static void jarclass (string method, string msg)
 	{
 		using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
-		jc.CallStatic (method, msgg);
-		Debug.Log ("JarClass Method=" + method + " LogMsg=" + msgg);
+		jc.CallStatic (method, msg);
+		Debug.Log ("JarClass Method=" + method + " LogMsg=" + msg);
 	}
 
 	public void usePromoCode (string message, string codee)
@@ -194,15 +194,15 @@ public class GameConfigs2015 : MonoBehaviour
 	}
 
 
-	public static void showCustomPopup (string message, string yesbuttonname, string caclebutonname, string titlee = "", string idd = "")
+	public static void showCustomPopup (string message, string yesbuttonname, string cancelbuttonname, string titlee = "", string idd = "")
 	{
         Debug.Log("showCustomPopup " + idd);
         if (idd == string.Empty) {
 			using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
-			jc.CallStatic ("SHOWPOPUP", message, yesbuttonname, caclebutonname, titlee);
+			jc.CallStatic ("SHOWPOPUP", message, yesbuttonname, cancelbuttonname, titlee);
 		} else {
 			using AndroidJavaClass jc = new AndroidJavaClass ("com.example.passmsg.MainActivity");
-			jc.CallStatic ("SHOWPOPUP", message, yesbuttonname, caclebutonname, titlee, idd);
+			jc.CallStatic ("SHOWPOPUP", message, yesbuttonname, cancelbuttonname, titlee, idd);
 		}
 	}
 
