@@ -1,5 +1,5 @@
-// One test a job of ../shared/jobs.md, through the component as the host starts it. The tests share static
-// state, so they stand in one class, which xunit runs one test at a time.
+// One test for each of the component's jobs, through the component as the host starts it. The tests share
+// static state, so they stand in one class, which xunit runs one test at a time.
 using System;
 using System.Collections.Generic;
 using System.IO;
